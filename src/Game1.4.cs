@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
-using Skinned_Model;
+using SkinnedModel;
 using System.Xml.Serialization;
 
 namespace NinjaChop

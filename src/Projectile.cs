@@ -1,0 +1,9 @@
+namespace NinjaChop
+{
+    /// <summary>
+    /// Held in Game1.projectiles; nothing uses a member of it.
+    /// </summary>
+    public class Projectile
+    {
+    }
+}
