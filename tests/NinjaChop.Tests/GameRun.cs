@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using NinjaChop.Stubs;
+using Xunit;
+
+namespace NinjaChop.Tests
+{
+    /// <summary>
+    /// Runs the real Game1 through Game.Run() with a component that plays a script: the script
+    /// yields once a frame (after Game1's own Update), drives the virtual pad and reads Game1's
+    /// fields. The game exits when the script ends; a script that fails rethrows from Run.
+    /// MonoGame runs one Game a process, so each test runs its game in a process of its own:
+    /// this assembly started again with the test's name (see Main).
+    /// </summary>
+    public class GameRun : GameComponent
+    {
+        public readonly Game1 Game1;
+        public readonly VirtualPad Pad = new VirtualPad();
+        public int Frame;
+        IEnumerator<object> script;
+        Exception failure;
+
+        GameRun(Game1 game)
+            : base(game)
+        {
+            Game1 = game;
+        }
+
+        static bool inChild;
+
+        public static int Main(string[] args)
+        {
+            inChild = true;
+            string[] name = args[0].Split(':');
+            try
+            {
+                Type type = typeof(GameRun).Assembly.GetType(name[0]);
+                type.GetMethod(name[1]).Invoke(Activator.CreateInstance(type), null);
+                return 0;
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.WriteLine(e.InnerException);
+                return 1;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void Play(Func<GameRun, IEnumerable<object>> script)
+        {
+            if (!inChild)
+            {
+                MethodBase test = new StackFrame(1).GetMethod();
+                ProcessStartInfo start = new ProcessStartInfo("dotnet", new[] { typeof(GameRun).Assembly.Location, test.DeclaringType.FullName + ":" + test.Name });
+                start.RedirectStandardOutput = true;
+                using (Process child = Process.Start(start))
+                {
+                    string output = child.StandardOutput.ReadToEnd();
+                    child.WaitForExit();
+                    Assert.True(child.ExitCode == 0, output);
+                }
+                return;
+            }
+            using (Game1 game = new Game1())
+            {
+                GameRun run = new GameRun(game);
+                run.script = script(run).GetEnumerator();
+                game.Components.Add(run);
+                game.Run();
+                if (run.failure != null)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(run.failure).Throw();
+                }
+            }
+        }
+
+        public override void Initialize()
+        {
+            Pad.Attach();
+            base.Initialize();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            Frame++;
+            bool more;
+            try
+            {
+                more = script.MoveNext();
+            }
+            catch (Exception e)
+            {
+                failure = e;
+                more = false;
+            }
+            if (!more)
+            {
+                Game.Exit();
+            }
+        }
+
+        public T Get<T>(string field)
+        {
+            return (T)Field(field).GetValue(Game1);
+        }
+
+        public void Set(string field, object value)
+        {
+            Field(field).SetValue(Game1, value);
+        }
+
+        static FieldInfo Field(string name)
+        {
+            return typeof(Game1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                ?? throw new MissingFieldException(nameof(Game1), name);
+        }
+
+        public object Call(string method, params object[] args)
+        {
+            return typeof(Game1).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Game1, args);
+        }
+
+        /// <summary>Waits a frame at a time until the condition holds; fails after maxFrames.</summary>
+        public IEnumerable<object> Until(Func<bool> condition, int maxFrames, string what)
+        {
+            for (int i = 0; !condition(); i++)
+            {
+                if (i >= maxFrames)
+                {
+                    throw new TimeoutException("not reached in " + maxFrames + " frames: " + what);
+                }
+                yield return null;
+            }
+        }
+
+        public IEnumerable<object> Wait(int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                yield return null;
+            }
+        }
+
+        /// <summary>Presses and releases buttons, a few frames each, so Update sees both.</summary>
+        public IEnumerable<object> Tap(Buttons buttons)
+        {
+            Pad.Press(buttons);
+            foreach (object o in Wait(4)) yield return o;
+            Pad.Release(buttons);
+            foreach (object o in Wait(4)) yield return o;
+        }
+    }
+}
