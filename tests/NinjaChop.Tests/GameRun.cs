@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using NinjaChop.Stubs;
@@ -24,6 +25,13 @@ namespace NinjaChop.Tests
         public int Frame;
         IEnumerator<object> script;
         Exception failure;
+        bool scriptDone;
+
+        /// <summary>True when the game ended by itself, before its script did.</summary>
+        public bool ExitedByGame
+        {
+            get { return !scriptDone; }
+        }
 
         GameRun(Game1 game)
             : base(game)
@@ -51,7 +59,7 @@ namespace NinjaChop.Tests
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void Play(Func<GameRun, IEnumerable<object>> script)
+        public static void Play(Func<GameRun, IEnumerable<object>> script, Action<GameRun> afterExit = null)
         {
             if (!inChild)
             {
@@ -76,6 +84,7 @@ namespace NinjaChop.Tests
                 {
                     System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(run.failure).Throw();
                 }
+                afterExit?.Invoke(run);
             }
         }
 
@@ -87,6 +96,11 @@ namespace NinjaChop.Tests
 
         public override void Update(GameTime gameTime)
         {
+            // The script starts once the game sees the pad.
+            if (Frame == 0 && !GamePad.GetState(PlayerIndex.One).IsConnected)
+            {
+                return;
+            }
             Frame++;
             bool more;
             try
@@ -100,8 +114,23 @@ namespace NinjaChop.Tests
             }
             if (!more)
             {
+                scriptDone = true;
                 Game.Exit();
             }
+        }
+
+        [DllImport("libSDL2-2.0.so.0")]
+        static extern int SDL_PushEvent(byte[] sdlEvent);
+
+        /// <summary>Hands SDL a key-down event for Escape, as a keyboard would.</summary>
+        public void PressEscape()
+        {
+            byte[] keyDown = new byte[56];
+            BitConverter.GetBytes(0x300).CopyTo(keyDown, 0);
+            keyDown[12] = 1;
+            BitConverter.GetBytes(41).CopyTo(keyDown, 16);
+            BitConverter.GetBytes(27).CopyTo(keyDown, 20);
+            SDL_PushEvent(keyDown);
         }
 
         public T Get<T>(string field)
@@ -144,6 +173,16 @@ namespace NinjaChop.Tests
             {
                 yield return null;
             }
+        }
+
+        /// <summary>From the title: skips its intro with Start, starts with A, waits for the ready card.</summary>
+        public IEnumerable<object> StartRound()
+        {
+            foreach (object o in Until(() => Get<int>("TitleButtonWait") == 0, 100, "title ready")) yield return o;
+            foreach (object o in Tap(Buttons.Start)) yield return o;
+            foreach (object o in Wait(30)) yield return o;
+            foreach (object o in Tap(Buttons.A)) yield return o;
+            foreach (object o in Until(() => Get<int>("GameMode") == 3, 2000, "ready card")) yield return o;
         }
 
         /// <summary>Presses and releases buttons, a few frames each, so Update sees both.</summary>
