@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -40,11 +41,17 @@ namespace NinjaChop.Tests
         }
 
         static bool inChild;
+        // A test may play several games, one after another: each runs in a child of its own,
+        // which plays only the game of its number and passes over the others.
+        static int childGame = -1;
+        static int games;
+        static MethodBase lastTest;
 
         public static int Main(string[] args)
         {
             inChild = true;
             string[] name = args[0].Split(':');
+            childGame = int.Parse(name[2]);
             try
             {
                 Type type = typeof(GameRun).Assembly.GetType(name[0]);
@@ -64,14 +71,28 @@ namespace NinjaChop.Tests
             if (!inChild)
             {
                 MethodBase test = new StackFrame(1).GetMethod();
-                ProcessStartInfo start = new ProcessStartInfo("dotnet", new[] { typeof(GameRun).Assembly.Location, test.DeclaringType.FullName + ":" + test.Name });
+                games = test == lastTest ? games + 1 : 0;
+                lastTest = test;
+                ProcessStartInfo start = new ProcessStartInfo("dotnet", new[] { typeof(GameRun).Assembly.Location, test.DeclaringType.FullName + ":" + test.Name + ":" + games });
                 start.RedirectStandardOutput = true;
+                // The storage stand-in keeps its folder under XDG_DATA_HOME: one a test, new for
+                // its first game.
+                string data = Path.Combine(Path.GetTempPath(), "NinjaChop.Tests", test.Name);
+                if (games == 0 && Directory.Exists(data))
+                {
+                    Directory.Delete(data, true);
+                }
+                start.Environment["XDG_DATA_HOME"] = data;
                 using (Process child = Process.Start(start))
                 {
                     string output = child.StandardOutput.ReadToEnd();
                     child.WaitForExit();
                     Assert.True(child.ExitCode == 0, output);
                 }
+                return;
+            }
+            if (games++ != childGame)
+            {
                 return;
             }
             using (Game1 game = new Game1())
