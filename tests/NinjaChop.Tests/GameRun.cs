@@ -206,6 +206,27 @@ namespace NinjaChop.Tests
             foreach (object o in Until(() => Get<int>("GameMode") == 3, 2000, "ready card")) yield return o;
         }
 
+        /// <summary>
+        /// Waits for the live gauge and presses A when it stands at offset from the window's
+        /// centre (0 is a perfect cut). The press reaches Update a frame or two later, while the
+        /// gauge moves on by GaugeSPEED x 100 a frame: at 0.01 that is a unit or two.
+        /// </summary>
+        public IEnumerable<object> Cut(float offset)
+        {
+            foreach (object o in Until(() => Get<int>("GameMode") == 6, 2000, "live gauge")) yield return o;
+            foreach (object o in Until(() => Math.Abs(Get<float>("GaugeCount") * 100 - (Get<int>("GaugeStart") + Get<int>("GaugeEnd")) / 2f - offset) <= 1, 1200, "gauge at the mark")) yield return o;
+            foreach (object o in Tap(Buttons.A)) yield return o;
+        }
+
+        /// <summary>Taps LB until the gauge speed is at its lowest, 0.01 (on the title).</summary>
+        public IEnumerable<object> SlowestGauge()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                foreach (object o in Tap(Buttons.LeftShoulder)) yield return o;
+            }
+        }
+
         /// <summary>Presses and releases buttons, a few frames each, so Update sees both.</summary>
         public IEnumerable<object> Tap(Buttons buttons)
         {
