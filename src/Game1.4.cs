@@ -2232,6 +2232,7 @@ namespace NinjaChop
                 {
                     endcount++;
                     ENDING = 1;
+                    // PartsSelectSox is -1 while no socks are worn: there is no sock alpha then.
                     if (endcount < 1000)
                     {
                         MainAlpha -= 0.05f;
@@ -2240,7 +2241,7 @@ namespace NinjaChop
                         PartsBodyAlpha[PartsSelectBody] -= 0.05f;
                         PartsHandAlpha[PartsSelectHand] -= 0.05f;
                         PartsSkirtAlpha[PartsSelectSkirt] -= 0.05f;
-                        PartsSoxAlpha[PartsSelectSox] -= 0.1f;
+                        if (PartsSelectSox >= 0) PartsSoxAlpha[PartsSelectSox] -= 0.1f;
                         PartsBootsAlpha[PartsSelectBoots] -= 0.05f;
                         switch (MilkAnimePutNum)
                         {
@@ -2255,7 +2256,7 @@ namespace NinjaChop
                             PartsBodyAlpha[PartsSelectBody] = 0;
                             PartsHandAlpha[PartsSelectHand] = 0;
                             PartsSkirtAlpha[PartsSelectSkirt] = 0;
-                            PartsSoxAlpha[PartsSelectSox] = 0;
+                            if (PartsSelectSox >= 0) PartsSoxAlpha[PartsSelectSox] = 0;
                             PartsBootsAlpha[PartsSelectBoots] = 0;
                             maAlpha1 = 0;
                             maAlpha2 = 0;
@@ -2271,7 +2272,7 @@ namespace NinjaChop
                             MainAlpha += 0.05f;
                         }
                         PartsFadeIn = 0.1f;
-                        PartsSoxAlpha[PartsSelectSox] += 0.05f;
+                        if (PartsSelectSox >= 0) PartsSoxAlpha[PartsSelectSox] += 0.05f;
                         switch (MilkAnimePutNum)
                         {
                             case 1: maAlpha1 += 0.05f; break;
@@ -2281,7 +2282,7 @@ namespace NinjaChop
                         if (MainAlpha >= 1)
                         {
                             MainAlpha = 1;
-                            PartsSoxAlpha[PartsSelectSox] = 1;
+                            if (PartsSelectSox >= 0) PartsSoxAlpha[PartsSelectSox] = 1;
                             switch (MilkAnimePutNum)
                             {
                                 case 1: maAlpha1 = 1; break;
@@ -3166,9 +3167,9 @@ namespace NinjaChop
                         if (ChangeModeCursor.Y == 6)
                         {
                             SE_ok = true;
-                            if (NewIcon_milk[(int)ChangeModeCursor.X] == true)
+                            if (NewIcon_mode[(int)ChangeModeCursor.X] == true)
                             {
-                                NewIcon_milk[(int)ChangeModeCursor.X] = false;
+                                NewIcon_mode[(int)ChangeModeCursor.X] = false;
                             }
                             // Switching ModeZ while stage 50 is loaded moves the stacked pieces
                             // straight to that layout's resting heights, which match the intro
