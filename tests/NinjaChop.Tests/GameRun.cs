@@ -207,14 +207,20 @@ namespace NinjaChop.Tests
         }
 
         /// <summary>
-        /// Waits for the live gauge and presses A when it stands at offset from the window's
-        /// centre (0 is a perfect cut). The press reaches Update a frame or two later, while the
-        /// gauge moves on by GaugeSPEED x 100 a frame: at 0.01 that is a unit or two.
+        /// Waits for the live gauge and presses A as it comes up to offset from the window's
+        /// centre (0 is a perfect cut). The press reaches Update a few frames later, while the
+        /// gauge moves on by GaugeSPEED x 100 a frame (a unit at 0.01): so it presses 1 to 3
+        /// units early.
         /// </summary>
         public IEnumerable<object> Cut(float offset)
         {
             foreach (object o in Until(() => Get<int>("GameMode") == 6, 2000, "live gauge")) yield return o;
-            foreach (object o in Until(() => Math.Abs(Get<float>("GaugeCount") * 100 - (Get<int>("GaugeStart") + Get<int>("GaugeEnd")) / 2f - offset) <= 1, 1200, "gauge at the mark")) yield return o;
+            foreach (object o in Until(() =>
+            {
+                float ahead = Get<float>("GaugeCount") * 100 - (Get<int>("GaugeStart") + Get<int>("GaugeEnd")) / 2f - offset;
+                ahead = Get<bool>("GaugeArrow") ? -ahead : ahead;
+                return ahead >= -3 && ahead <= -1;
+            }, 1200, "gauge at the mark")) yield return o;
             foreach (object o in Tap(Buttons.A)) yield return o;
         }
 
