@@ -156,6 +156,11 @@ namespace NinjaChop
             GraphicsDevice.DepthStencilState = DepthStencilState.None;
             if (GameMode == 3 || GameMode == 4)
             {
+                // The go card's voice, as the card comes up (Update gives it FontScale 2).
+                if (GameMode == 4 && FontScale == 2)
+                {
+                    VC_go = true;
+                }
                 FontAngle = Lerp1(FontAngle, 0, 8);
                 FontScale = Lerp1(FontScale, 1, 8);
                 FontAlpha = Math.Min(FontAlpha + 0.1f, 1);
