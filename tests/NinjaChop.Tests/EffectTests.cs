@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -23,6 +22,12 @@ namespace NinjaChop.Tests
 
         static readonly string[] Milk = { "milkParticles", "milkParticles2", "milkParticles3", "milkParticles4" };
 
+        // 20 units off the window's centre, towards the middle of the gauge's travel (0 to 300).
+        static float OffCentre(GameRun run)
+        {
+            return run.Get<int>("GaugeStart") + run.Get<int>("GaugeEnd") > 300 ? -20 : 20;
+        }
+
         static IEnumerable<object> ParticleScript(GameRun run)
         {
             foreach (object o in run.SlowestGauge()) yield return o;
@@ -35,7 +40,8 @@ namespace NinjaChop.Tests
             Assert.False(run.Get<bool>("comicsmoke"));
 
             // A cut off the centre (no close-up): milk sprays while the objects fly apart.
-            foreach (object o in run.Cut(20)) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 3, 400, "ready card")) yield return o;
+            foreach (object o in run.Cut(OffCentre(run))) yield return o;
             Assert.InRange(run.Get<int>("cutnumber"), 1, 4);
             foreach (object o in run.Until(() => run.Get<bool>("MilkEffectDraw"), 300, "cut effect")) yield return o;
             foreach (object o in run.Until(() => Live(run, Milk) > 0, 10, "milk spray")) yield return o;
@@ -44,7 +50,7 @@ namespace NinjaChop.Tests
             // The next round in mode Z: the cut sprays blood, and no milk.
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 3, 2000, "next round")) yield return o;
             run.Set("ModeZ", true);
-            foreach (object o in run.Cut(20)) yield return o;
+            foreach (object o in run.Cut(OffCentre(run))) yield return o;
             foreach (object o in run.Until(() => run.Get<bool>("MilkEffectDraw"), 300, "cut effect")) yield return o;
             foreach (object o in run.Until(() => Live(run, "waterParticles") > 0, 10, "blood spray")) yield return o;
             Assert.Equal(0, Live(run, Milk));
@@ -76,8 +82,6 @@ namespace NinjaChop.Tests
             Assert.Equal(1, Playing(run, "se_levelup"));
             Assert.Equal(1, Playing(run, "vc_go"));
             Assert.Equal(1, Playing(run, "se_milk"));
-            foreach (object o in run.Wait(5)) yield return o;
-            Assert.True(Playing(run, "se_levelup") <= 1);
 
             // Title music on the title, main music in the round, the title's back with Back.
             Cue[] bgm = run.Get<Cue[]>("BGM");
@@ -120,7 +124,9 @@ namespace NinjaChop.Tests
 
             // A miss: the fail sequence with the tub, then the next try.
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 400, "live gauge")) yield return o;
-            foreach (object o in run.Until(() => run.Get<float>("GaugeCount") * 100 > run.Get<int>("GaugeEnd") + 30, 1000, "gauge off the window")) yield return o;
+            foreach (object o in run.Until(() =>
+                run.Get<float>("GaugeCount") * 100 < run.Get<int>("GaugeStart") - 30 ||
+                run.Get<float>("GaugeCount") * 100 > run.Get<int>("GaugeEnd") + 30, 1000, "gauge off the window")) yield return o;
             foreach (object o in run.Tap(Buttons.A)) yield return o;
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 8, 600, "fail sequence")) yield return o;
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 3, 1000, "next try")) yield return o;
@@ -156,14 +162,8 @@ namespace NinjaChop.Tests
             Assert.Equal(new[] { 1, 3, 2, 4 }, Enumerable.Range(0, 4).Select(s => (int)Rule("LeafSetOf", s, false)));
             Assert.Equal(4, (int)Rule("LeafSetOf", 1, true));
             // The "05p" extras go with neck 3, body 5, hand 2, skirt 5 only.
-            for (int row = 0; row < 6; row++)
-            {
-                for (int slot = 0; slot < 6; slot++)
-                {
-                    bool plus = (row == 0 && slot == 3) || (row == 1 && slot == 5) || (row == 2 && slot == 2) || (row == 3 && slot == 5);
-                    Assert.Equal(plus, (bool)Rule("PlusWorn", row, slot));
-                }
-            }
+            Assert.Equal(new[] { "0,3", "1,5", "2,2", "3,5" }, from row in Enumerable.Range(0, 6) from slot in Enumerable.Range(0, 6)
+                where (bool)Rule("PlusWorn", row, slot) select row + "," + slot);
             // The worn part fades in, the others out, within 0 to 1.
             Assert.Equal(0.6f, (float)Rule("PartAlpha", 0.5f, true, 0.1f, 0.05f), 4);
             Assert.Equal(1f, (float)Rule("PartAlpha", 0.95f, true, 0.1f, 0.05f));

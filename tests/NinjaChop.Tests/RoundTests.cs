@@ -26,6 +26,8 @@ namespace NinjaChop.Tests
             Assert.Equal(-10f, run.Get<Microsoft.Xna.Framework.Vector3>("cameraPosition").Y);
             Assert.All(run.Get<bool[]>("MilkPut"), Assert.True);
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 4, 200, "go card")) yield return o;
+            foreach (object o in run.Wait(3)) yield return o;
+            Assert.Contains(run.Get<Microsoft.Xna.Framework.Audio.Cue[]>("SE"), cue => cue != null && cue.Name == "vc_go");
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 200, "live gauge")) yield return o;
             float gauge = run.Get<float>("GaugeCount");
             foreach (object o in run.Wait(10)) yield return o;
