@@ -18,7 +18,7 @@ namespace Microsoft.Xna.Framework.Storage
             public bool IsCompleted { get { return true; } }
         }
 
-        readonly string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SavedGames");
+        readonly string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "SavedGames");
 
         public bool IsConnected
         {

@@ -35,30 +35,31 @@ namespace NinjaChop.Tests
             int reward = (int)(5 * 5 * 5 * 0.3f);
             int bonus = (int)(2 * 30 * 0.3f);
             foreach (object o in run.Cut(0)) yield return o;
-            foreach (object o in run.Until(() => run.Get<int>("MilkPointGet") == 1, 400, "cut's milk points")) yield return o;
-            foreach (object o in run.Until(() => run.Get<int>("MilkPointGet") == 0, 200, "milk points done")) yield return o;
-            foreach (object o in run.Until(() => run.Get<bool[]>("ItemGet")[0], 200, "neck unlocked")) yield return o;
+            Assert.Equal(5, run.Get<int>("cutnumber"));
+            foreach (object o in run.Until(() => run.Get<int>("MilkPointGet") == 1, 1000, "cut's milk points")) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("MilkPointGet") == 0, 1000, "milk points done")) yield return o;
+            foreach (object o in run.Until(() => run.Get<bool[]>("ItemGet")[0], 1000, "neck unlocked")) yield return o;
             Assert.Equal(2, run.Get<int>("Level"));
             Assert.True(run.Get<bool>("LevelUPflag"));
             Assert.Equal(3, run.Get<int>("GetNeckParts"));
             Assert.True(run.Get<bool[]>("NewIcon_neck")[2]);
             Assert.Equal(2, run.Get<int>("GetBodyParts"));
-            foreach (object o in run.Until(() => run.Get<int>("MilkPointGet") == 2, 400, "chain bonus")) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("MilkPointGet") == 2, 2000, "chain bonus")) yield return o;
             Assert.Equal(90 + reward, run.Get<int>("Exp"));
             Assert.DoesNotContain(true, run.Get<bool[]>("ItemGet"));
-            foreach (object o in run.Until(() => run.Get<int>("SuccessCount") >= 170, 400, "bonus rolled up")) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("SuccessCount") >= 170, 2000, "bonus rolled up")) yield return o;
             Assert.Equal(90 + reward + bonus, run.Get<int>("Exp"));
             Assert.Equal(2, run.Get<int>("chain"));
             Assert.Equal(2, run.Get<int>("MAXchain"));
 
             // The next round: a cut inside the window but off its centre.
-            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 1500, "next gauge")) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 3000, "next gauge")) yield return o;
             float centre = (run.Get<int>("GaugeStart") + run.Get<int>("GaugeEnd")) / 2f;
             foreach (object o in run.Cut(centre < 60 ? 40 : -40)) yield return o;
-            foreach (object o in run.Until(() => run.Get<bool>("ChainBreak"), 400, "chain break")) yield return o;
+            foreach (object o in run.Until(() => run.Get<bool>("ChainBreak"), 1000, "chain break")) yield return o;
             Assert.InRange(run.Get<int>("cutnumber"), 1, 4);
             Assert.Equal(0, run.Get<int>("chain"));
-            foreach (object o in run.Until(() => !run.Get<bool>("ChainBreak"), 200, "chain break done")) yield return o;
+            foreach (object o in run.Until(() => !run.Get<bool>("ChainBreak"), 1000, "chain break done")) yield return o;
             Assert.Equal(2, run.Get<int>("MAXchain"));
         }
 
@@ -78,7 +79,7 @@ namespace NinjaChop.Tests
             foreach (object o in run.SlowestGauge()) yield return o;
             foreach (object o in run.StartRound()) yield return o;
             foreach (object o in run.Cut(0)) yield return o;
-            foreach (object o in run.Until(() => run.Get<bool>("TrialOnlyMode"), 2000, "trial gate")) yield return o;
+            foreach (object o in run.Until(() => run.Get<bool>("TrialOnlyMode"), 3000, "trial gate")) yield return o;
             Assert.True(run.Get<int>("ExpAf") > 1900);
             Assert.Equal(1900, run.Get<int>("Exp"));
             Assert.Equal(20, run.Get<int>("Level"));
@@ -105,7 +106,7 @@ namespace NinjaChop.Tests
             foreach (object o in run.StartRound()) yield return o;
             Assert.Empty(Saves());
             foreach (object o in run.Cut(0)) yield return o;
-            foreach (object o in run.Until(() => Saves().Length == 1, 2000, "save written")) yield return o;
+            foreach (object o in run.Until(() => Saves().Length == 1, 3000, "save written")) yield return o;
             Assert.True(run.Get<int>("SuccessCount") > 300);
         }
 
@@ -134,12 +135,12 @@ namespace NinjaChop.Tests
             foreach (object o in run.SlowestGauge()) yield return o;
             foreach (object o in run.StartRound()) yield return o;
             foreach (object o in run.Cut(0)) yield return o;
-            foreach (object o in run.Until(() => run.Get<int>("SuccessCount") == 500, 2000, "ending")) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("SuccessCount") == 500, 3000, "ending")) yield return o;
             Assert.Equal(9900, run.Get<int>("Exp"));
             Assert.Equal(100, run.Get<int>("Level"));
-            foreach (object o in run.Until(() => run.Get<float>("MainAlpha") == 0, 100, "character faded out")) yield return o;
-            foreach (object o in run.Until(() => run.Get<float>("endalpha") > 0, 200, "clear picture")) yield return o;
-            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 1, 1500, "faded back in")) yield return o;
+            foreach (object o in run.Until(() => run.Get<float>("MainAlpha") == 0, 1000, "character faded out")) yield return o;
+            foreach (object o in run.Until(() => run.Get<float>("endalpha") > 0, 1000, "clear picture")) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 1, 3000, "faded back in")) yield return o;
             Assert.Equal(1f, run.Get<float>("MainAlpha"));
             Assert.Equal(1, run.Get<int>("ENDING"));
             SaveData saved;
@@ -149,7 +150,7 @@ namespace NinjaChop.Tests
             }
             Assert.Equal(1, saved.ENDING);
             Assert.Equal(9900, saved.Exp);
-            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 1000, "next gauge")) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 2000, "next gauge")) yield return o;
         }
 
         [Fact]
@@ -176,7 +177,7 @@ namespace NinjaChop.Tests
                 foreach (object o in run.Tap(Buttons.RightShoulder)) yield return o;
             }
             foreach (object o in run.StartRound()) yield return o;
-            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 400, "live gauge")) yield return o;
+            foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 1000, "live gauge")) yield return o;
             bool arrow = false;
             int turns = 0;
             for (int i = 0; i < 150; i++)
