@@ -89,7 +89,6 @@ namespace NinjaChop
             data.MAXchain = MAXchain;
             data.ENDING = ENDING;
             data.SeasonCount = SeasonCount;
-            data.Season = Season;
 
             using (StorageContainer container = OpenSaveContainer())
             {
@@ -153,7 +152,6 @@ namespace NinjaChop
             MAXchain = data.MAXchain;
             ENDING = data.ENDING;
             SeasonCount = data.SeasonCount;
-            Season = data.Season;
         }
     }
 }

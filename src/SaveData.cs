@@ -46,6 +46,5 @@ namespace NinjaChop
         public int MAXchain;
         public int ENDING;
         public int SeasonCount;
-        public int Season;
     }
 }
