@@ -33,7 +33,8 @@ namespace NinjaChop.Tests
             foreach (object o in run.Wait(10)) yield return o;
             Assert.True(run.Get<float>("GaugeCount") > gauge);
             AnimationPlayer main = run.Get<AnimationPlayer>("AP_Main");
-            Assert.InRange(main.CurrentTime, Frame(20), Frame(47));
+            // Seconds into the idle loop, it has gone round: never held at its end.
+            Assert.InRange(main.CurrentTime, Frame(20), Frame(47) - TimeSpan.FromTicks(1));
 
             foreach (object o in run.Cut(0)) yield return o;
             Assert.Equal(5, run.Get<int>("cutnumber"));
