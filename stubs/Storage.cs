@@ -13,7 +13,7 @@ namespace Microsoft.Xna.Framework.Storage
         {
             public object AsyncState { get; set; }
             public object Value;
-            public WaitHandle AsyncWaitHandle { get { return new ManualResetEvent(true); } }
+            public WaitHandle AsyncWaitHandle { get; } = new ManualResetEvent(true);
             public bool CompletedSynchronously { get { return true; } }
             public bool IsCompleted { get { return true; } }
         }
