@@ -16,8 +16,6 @@ namespace NinjaChop
         {
             { 1, 1, 1, 1, 0, 1 }, { 0, 2, 0, 2, 2, 2 }, { 0, 3, 0, 3, 4, 3 }, { 2, 4, 0, 4, 5, 4 }, { 3, 5, 2, 5, 3, 5 }
         };
-        // Seven-segment digits (bits a to g): there is no sprite font, numbers are drawn with White.
-        static readonly int[] Segments = { 0x3F, 0x06, 0x5B, 0x4F, 0x66, 0x6D, 0x7D, 0x07, 0x7F, 0x6F };
 
         /// <summary>
         /// Called by Draw after the 3D scene and the particles: moves the display state that
@@ -159,6 +157,7 @@ namespace NinjaChop
             {
                 ChainFontAlpha = Toward(ChainFontAlpha, 1, 0.08f);
                 ChainFontScale = 2 - ChainFontAlpha;
+                ChainFontAngle = Lerp1(ChainFontAngle, 0, 8);
             }
             ChainBreakStep();
 
@@ -490,7 +489,7 @@ namespace NinjaChop
             // The gauge speed, 1 to 10, changed with LB/RB.
             DrawSprite(SPEED, new Vector2(940, 650), 120, 40, 0, Color.White * TitleAlpha3);
             DrawSprite(buttonLeft ? Bt_LB2 : Bt_LB, new Vector2(1050, 650), 64, 40, 0, Color.White * TitleAlpha3);
-            DrawNumber((int)Math.Round(GaugeSPEED * 100), new Vector2(1100, 630), 40, Color.White * TitleAlpha3);
+            DrawNumber((int)Math.Round(GaugeSPEED * 100), new Vector2(1100, 630), 40, 0, TitleAlpha3);
             DrawSprite(buttonRight ? Bt_RB2 : Bt_RB, new Vector2(1190, 650), 64, 40, 0, Color.White * TitleAlpha3);
         }
 
@@ -504,10 +503,9 @@ namespace NinjaChop
             {
                 spriteBatch.Draw(Exp_effect, new Rectangle(30, 20, 420, 44), Color.White * (0.5f * ExpEffectCount));
             }
-            // ExpFontAngle turns while the experience rolls up: the total pulses with it.
-            float expSize = 1000 * ExpFontScale * (1 + 0.1f * (float)Math.Sin(MathHelper.ToRadians(ExpFontAngle)));
-            DrawNumber(Exp, new Vector2(460, 30), expSize, Color.White * ExpFontAlpha);
-            DrawNumber(Level, new Vector2(330, 66), 32 * LevelScale, Color.White * ExpFontAlpha);
+            // ExpFontAngle turns while the experience rolls up: the total's digits spin with it.
+            DrawNumber(Exp, new Vector2(460, 30), 1000 * ExpFontScale, ExpFontAngle, ExpFontAlpha);
+            DrawNumber(Level, new Vector2(330, 66), 32 * LevelScale, 0, ExpFontAlpha);
             if (LevelUPflag == true)
             {
                 DrawSprite(LevelUP, LevelUPposition, 256 * LevelUPscale.X, 64 * LevelUPscale.Y, 0, Color.White * LevelUPalpha);
@@ -530,11 +528,11 @@ namespace NinjaChop
             {
                 Vector2 mp = new Vector2(mpPos[0].X, mpPos[0].Y);
                 DrawSprite(MilkPoint, mp, 64 * mpScl, 64 * mpScl, mpAngle, Color.White * mpAlpha);
-                DrawNumber(ExpAf - Exp, mp + new Vector2(48, -20), 40 * mpScl, Color.White * mpAlpha);
+                DrawNumber(ExpAf - Exp, mp + new Vector2(48, -20), 40 * mpScl, 0, mpAlpha);
             }
             if (chain > 1 && SPmode == 0)
             {
-                DrawNumber(chain, new Vector2(chainX, chainY), 48 * ChainFontScale, Color.White * ChainFontAlpha);
+                DrawNumber(chain, new Vector2(chainX, chainY), 48 * ChainFontScale, ChainFontAngle, ChainFontAlpha);
             }
             if (ChainBreak == true)
             {
@@ -545,7 +543,7 @@ namespace NinjaChop
             }
             if (SPtryAlpha > 0)
             {
-                DrawNumber(Math.Max(SPtry, 0), new Vector2(screenW - 120, 30), SPtryScl * 500, Color.White * SPtryAlpha);
+                DrawNumber(Math.Max(SPtry, 0), new Vector2(screenW - 120, 30), SPtryScl * 500, 0, SPtryAlpha);
             }
 
             if (SPmode >= 1 && SPmode <= 3 || SPmode >= 997 && SPmode <= 999)
@@ -661,35 +659,14 @@ namespace NinjaChop
                 new Vector2(w / tex.Width, h / tex.Height), SpriteEffects.None, 0);
         }
 
-        // Draws a number in seven-segment digits h pixels high from its top-left corner.
-        void DrawNumber(int value, Vector2 pos, float h, Color color)
+        // Draws a number with the digit models (fontnum), each size pixels, from its top-left
+        // corner, turned angleY degrees about Y. The models draw at once, under this frame's sprites.
+        void DrawNumber(int value, Vector2 pos, float size, float angleY, float alpha)
         {
             string text = value.ToString();
-            int w = (int)(h / 2);
-            int t = Math.Max(1, (int)(h / 10));
-            int half = (int)(h / 2);
             for (int n = 0; n < text.Length; n++)
             {
-                int bits = Segments[text[n] - '0'];
-                int x = (int)pos.X + n * (w + 2 * t);
-                int y = (int)pos.Y;
-                Rectangle[] seg =
-                {
-                    new Rectangle(x, y, w, t),
-                    new Rectangle(x + w - t, y, t, half),
-                    new Rectangle(x + w - t, y + half, t, half),
-                    new Rectangle(x, y + 2 * half - t, w, t),
-                    new Rectangle(x, y + half, t, half),
-                    new Rectangle(x, y, t, half),
-                    new Rectangle(x, y + half - t / 2, w, t),
-                };
-                for (int s = 0; s < 7; s++)
-                {
-                    if ((bits & (1 << s)) != 0)
-                    {
-                        spriteBatch.Draw(White, seg[s], color);
-                    }
-                }
+                DrawOnScreen(fontnum[text[n] - '0'], pos.X + (n + 0.5f) * size, pos.Y + size / 2, size, angleY, 0, alpha);
             }
         }
     }

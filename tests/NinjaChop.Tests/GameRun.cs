@@ -100,6 +100,8 @@ namespace NinjaChop.Tests
                 GameRun run = new GameRun(game);
                 run.script = script(run).GetEnumerator();
                 game.Components.Add(run);
+                // Each tick one input read, one Update and one Draw: a slow machine only runs slower.
+                game.MaxElapsedTime = game.TargetElapsedTime;
                 game.Run();
                 if (run.failure != null)
                 {
@@ -231,6 +233,7 @@ namespace NinjaChop.Tests
             {
                 foreach (object o in Tap(Buttons.LeftShoulder)) yield return o;
             }
+            Assert.Equal(0.01f, Get<float>("GaugeSPEED"));
         }
 
         /// <summary>Presses and releases buttons, a few frames each, so Update sees both.</summary>
