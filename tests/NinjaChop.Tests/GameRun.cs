@@ -226,6 +226,13 @@ namespace NinjaChop.Tests
             foreach (object o in Tap(Buttons.A)) yield return o;
         }
 
+        /// <summary>20 units off the window's centre, towards the middle of the gauge's travel (0 to 300):
+        /// inside the window however far it has narrowed, and no perfect cut.</summary>
+        public float OffCentre()
+        {
+            return Get<int>("GaugeStart") + Get<int>("GaugeEnd") > 300 ? -20 : 20;
+        }
+
         /// <summary>Taps LB until the gauge speed is at its lowest, 0.01 (on the title).</summary>
         public IEnumerable<object> SlowestGauge()
         {

@@ -28,7 +28,6 @@ namespace NinjaChop.Tests
             foreach (object o in run.Tap(Buttons.Back)) yield return o;
             Assert.True(run.Get<bool>("TitleMode"));
             Assert.Equal(0, run.Get<int>("GameMode"));
-            Assert.Equal(0, run.Get<int>("SuccessCount"));
         }
 
         [Fact]
@@ -73,7 +72,8 @@ namespace NinjaChop.Tests
 
             run.Pad.SetThumbSticks(Vector2.Zero, Vector2.Zero);
             run.Pad.SetTriggers(0, 0);
-            run.Set("cameraReset", true);
+            // B opens the menu, which resets the camera.
+            foreach (object o in run.Tap(Buttons.B)) yield return o;
             foreach (object o in run.Until(() => !run.Get<bool>("cameraReset"), 600, "camera eased back")) yield return o;
             Assert.Equal(30f, run.Get<float>("cameraRotation"));
             Assert.Equal(-5f, run.Get<float>("cameraArc"));

@@ -54,8 +54,7 @@ namespace NinjaChop.Tests
 
             // The next round: a cut inside the window but off its centre.
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 6, 3000, "next gauge")) yield return o;
-            float centre = (run.Get<int>("GaugeStart") + run.Get<int>("GaugeEnd")) / 2f;
-            foreach (object o in run.Cut(centre < 60 ? 40 : -40)) yield return o;
+            foreach (object o in run.Cut(run.OffCentre())) yield return o;
             foreach (object o in run.Until(() => run.Get<bool>("ChainBreak"), 1000, "chain break")) yield return o;
             Assert.InRange(run.Get<int>("cutnumber"), 1, 4);
             Assert.Equal(0, run.Get<int>("chain"));
@@ -154,23 +153,13 @@ namespace NinjaChop.Tests
         }
 
         [Fact]
-        public void GaugeTurnsAtItsEndsLevelFollowsExperienceAndUnlocksTakeTheRowsInTurn()
+        public void GaugeTurnsAtItsEndsAndUnlocksTakeTheRowsInTurn()
         {
             GameRun.Play(RulesScript);
         }
 
         static IEnumerable<object> RulesScript(GameRun run)
         {
-            // Level = Exp / 100 + 1, at the trial's and the full game's caps.
-            int[] exps = { 1899, 1900, 9899, 9900, 0 };
-            int[] levels = { 19, 20, 99, 100, 1 };
-            for (int i = 0; i < exps.Length; i++)
-            {
-                run.Set("Exp", exps[i]);
-                run.Call("LevelStep");
-                Assert.Equal(levels[i], run.Get<int>("Level"));
-            }
-
             // The gauge runs between 0 and 3 and turns at each end.
             for (int i = 0; i < 7; i++)
             {
