@@ -16,11 +16,12 @@ namespace NinjaChop.Tests
         static IEnumerable<object> Script(GameRun run)
         {
             foreach (object o in run.StartRound()) yield return o;
-            // A third body part just unlocked (New mark); the milk and camera rows have one item.
-            run.Set("GetBodyParts", 3);
-            run.Get<bool[]>("NewIcon_body")[2] = true;
-            run.Set("GetMilk", 1);
-            run.Set("GetCamera", 1);
+            // Level-ups unlock an item a row in turn: a third body part (New mark), and one item
+            // each in the milk and camera rows.
+            for (int i = 0; i < 9; i++)
+            {
+                run.Call("UnlockNext");
+            }
             foreach (object o in run.Tap(Buttons.B)) yield return o;
             Assert.True(run.Get<bool>("ChangeMode"));
             Assert.Equal(-1, run.Get<int>("GameMode"));
@@ -42,7 +43,7 @@ namespace NinjaChop.Tests
             // Up to the neck row, left off its end into row 6, whose icons run right to left:
             // the second is mode Z.
             foreach (object o in run.Tap(Buttons.DPadUp)) yield return o;
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 4; i++)
             {
                 foreach (object o in run.Tap(Buttons.DPadLeft)) yield return o;
             }
