@@ -6,8 +6,8 @@ namespace NinjaChop
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
         // Animation frames run at 30 a second. The player shows frames from..to, looping over
-        // them (holding when from == to), until the next call; a span that already holds the
-        // current frame leaves it where it is.
+        // them (holding when from == to), until the next call; calling the span that is playing
+        // already leaves it where it is.
         void MotionPlay(AnimationPlayer player, long from, long to)
         {
             player.PlaySpan(TimeSpan.FromSeconds(from / 30.0), TimeSpan.FromSeconds(to / 30.0));

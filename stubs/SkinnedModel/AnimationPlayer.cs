@@ -35,15 +35,15 @@ namespace SkinnedModel
             to = clip.Duration;
         }
 
-        // From now on plays from..to; the time jumps to from unless it lies in the span already.
+        // From now on plays from..to; the time jumps to from unless this span is playing already.
         public void PlaySpan(TimeSpan from, TimeSpan to)
         {
-            this.from = from;
-            this.to = to;
-            if (CurrentTime < from || CurrentTime > to)
+            if (from != this.from || to != this.to)
             {
                 CurrentTime = from;
             }
+            this.from = from;
+            this.to = to;
         }
 
         // Moves the time on by time (or to it), wraps it into the span and poses the skeleton.

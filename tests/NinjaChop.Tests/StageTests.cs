@@ -58,8 +58,20 @@ namespace NinjaChop.Tests
 
             foreach (object o in run.Cut(0)) yield return o;
             Assert.Equal(5, run.Get<int>("cutnumber"));
-            foreach (object o in run.Until(() => run.Get<int>("SPmode") == 997, 2000, "stage cleared")) yield return o;
+            // Each of the three cuts swings the blade again: SuccessCount 131 waits for the swing.
+            List<int> swings = new List<int>();
+            bool swinging = false;
+            foreach (object o in run.Until(() =>
+            {
+                bool now = run.Get<int>("SuccessCount") == 131;
+                if (now && !swinging) swings.Add(0);
+                if (now) swings[swings.Count - 1]++;
+                swinging = now;
+                return run.Get<int>("SPmode") == 997;
+            }, 2000, "stage cleared")) yield return o;
             Assert.Equal(3, run.Get<int>("SPcut"));
+            Assert.True(swings[0] > 10);
+            Assert.Equal(new[] { swings[0], swings[0], swings[0] }, swings);
             foreach (object o in run.Until(() => run.Get<int>("SPmode") == 0, 600, "back to normal play")) yield return o;
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 3, 600, "normal ready card")) yield return o;
             Assert.Equal(0, run.Get<int>("SPstage"));
