@@ -413,7 +413,7 @@ namespace NinjaChop
             return season <= 1 ? 0 : season - 1;
         }
 
-        // Which LeafPos set falls (Game1.2.cs: 1 cherry petals, 2 autumn leaves, 3 leaves,
+        // Which LeafPos set falls (Game1.Initialize.cs: 1 cherry petals, 2 autumn leaves, 3 leaves,
         // 4 snow): spring 1, summer 3, autumn 2, winter and mode Z 4.
         static int LeafSetOf(int season, bool modeZ)
         {
