@@ -276,7 +276,7 @@ namespace NinjaChop
                 cameraArc -= state.ThumbSticks.Right.Y * 1.5f;
                 cameraPosition.X -= state.ThumbSticks.Left.X * 0.3f;
                 cameraPosition.Y -= state.ThumbSticks.Left.Y * 0.3f;
-                cameraDistance += (state.Triggers.Left - state.Triggers.Right) * 1;
+                cameraDistance += state.Triggers.Left - state.Triggers.Right;
                 cameraArc = MathHelper.Clamp(cameraArc, -90, 90);
                 if (cameraDistance < 0)
                 {
@@ -374,7 +374,7 @@ namespace NinjaChop
                 music = 4;
             }
             string[] bgmName = { "titlebgm", "mainbgm", "subbgm", "spbgm", "modezbgm" };
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < bgmName.Length; i++)
             {
                 if (i == music)
                 {

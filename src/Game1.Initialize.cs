@@ -348,7 +348,7 @@ namespace NinjaChop
             // GamerServicesComponent must be registered in the constructor so it is initialized
             // along with the other components; Guide and gamer profile calls fail if it is not
             // present.
-            Components.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
+            Components.Add(new GamerServicesComponent(this));
 
 
             // Each particle system is added to Components so the game calls its Update and Draw;

@@ -8,7 +8,7 @@ namespace NinjaChop
         // Animation frames run at 30 a second. The player shows frames from..to, looping over
         // them (holding when from == to), until the next call; calling the span that is playing
         // already leaves it where it is.
-        void MotionPlay(AnimationPlayer player, long from, long to)
+        void MotionPlay(AnimationPlayer player, int from, int to)
         {
             player.PlaySpan(TimeSpan.FromSeconds(from / 30.0), TimeSpan.FromSeconds(to / 30.0));
         }

@@ -267,7 +267,7 @@ namespace NinjaChop
                     {
                         if (Guide.IsVisible == false && Guide.IsTrialMode == true)
                         {
-                            this.Exit();
+                            Exit();
                         }
 
                         if (Guide.IsVisible == false && Guide.IsTrialMode == false)
@@ -1143,9 +1143,9 @@ namespace NinjaChop
                                     }
                                     else
                                     {
-                                        if (SP5pos[j].Y < (12f))
+                                        if (SP5pos[j].Y < 12f)
                                         {
-                                            SP5pos[j].Y = (12f);
+                                            SP5pos[j].Y = 12f;
                                             if (SE_spop5 == j)
                                             {
                                                 if (ModeZ == false)
@@ -1235,7 +1235,7 @@ namespace NinjaChop
                                 {
                                     if (SP5pos[14].Y < 17)
                                     {
-                                        SP5pos[14].Y = (17f);
+                                        SP5pos[14].Y = 17f;
                                         if (SE_spop5 == 14)
                                         {
                                             if (ModeZ == false)
@@ -1405,13 +1405,13 @@ namespace NinjaChop
                         GaugeStart++;
                         GaugeEnd--;
                     }
-                    if (GaugeStart > (GaugeST + 120))
+                    if (GaugeStart > GaugeST + 120)
                     {
-                        GaugeStart = (GaugeST + 120);
+                        GaugeStart = GaugeST + 120;
                     }
-                    if (GaugeEnd < (GaugeED - 120))
+                    if (GaugeEnd < GaugeED - 120)
                     {
-                        GaugeEnd = (GaugeED - 120);
+                        GaugeEnd = GaugeED - 120;
                     }
                 }
                 // GaugeEffectW is set by the A/X press further down. The press is therefore only
@@ -1550,7 +1550,7 @@ namespace NinjaChop
                     // Each SuccessCount step shows one animation frame (SuccessCount + 49). When
                     // frame 66 is reached without a perfect normal cut, the state jumps straight
                     // to 130, skipping the slow-motion shots.
-                    MotionPlay(AP_Main, (long)(SuccessCount + 49), (long)(SuccessCount + 49));
+                    MotionPlay(AP_Main, SuccessCount + 49, SuccessCount + 49);
                     if (MotionIf(AP_Main, 66))
                     {
                         MotionPlay(AP_Main, 66, 66);
@@ -2047,7 +2047,7 @@ namespace NinjaChop
                     // The next step (160) only starts once no entry in ItemGet is set. Item
                     // pickups are presumably processed elsewhere and must clear these flags for
                     // play to continue.
-                    for (int i = 0; i < 40; i++)
+                    for (int i = 0; i < ItemGet.Length; i++)
                     {
                         if (ItemGet[i] == true)
                         {
@@ -2104,7 +2104,7 @@ namespace NinjaChop
 
                 if (SuccessCount >= 180 && SuccessCount < 500)
                 {
-                    if (Microsoft.Xna.Framework.GamerServices.Guide.IsVisible == false)
+                    if (Guide.IsVisible == false)
                     {
                         SuccessCount++;
                     }
@@ -2150,7 +2150,7 @@ namespace NinjaChop
                             // Cut counts add up across normal rounds. Each time the total passes
                             // 100 it resets. After the ending has been seen at Level 100, passing
                             // 100 queues the gravure stage (SPflag 60).
-                            SeasonCount += (short)cutnumber;
+                            SeasonCount += cutnumber;
                             if (SeasonCount > 100)
                             {
                                 SeasonCount = 0;
@@ -2267,7 +2267,7 @@ namespace NinjaChop
                     {
                         SaveText = true;
                         StorageDeviceCheck();
-                        if (Microsoft.Xna.Framework.GamerServices.Guide.IsVisible == false)
+                        if (Guide.IsVisible == false)
                         {
                             MainAlpha += 0.05f;
                         }
@@ -2468,7 +2468,7 @@ namespace NinjaChop
                     }
                     ClashEffect = true;
                     ClashCount = 0;
-                    TaraiPow = (3 * 0.5f);
+                    TaraiPow = 1.5f;
                     TaraiHit = true;
                 }
 
@@ -2479,7 +2479,7 @@ namespace NinjaChop
                     {
                         if (SPmode == 0 && ModeZ == false)
                         {
-                            TaraiAng += (3 * 0.5f);
+                            TaraiAng += 1.5f;
                         }
                         TaraiPos.X += 0.5f;
                     }
@@ -2594,11 +2594,11 @@ namespace NinjaChop
                 {
                     TitleButtonWait--;
                 }
-                // On the title screen, any of the four pads can press Start, X or A. A press
+                // On the title screen, pads One to Three can press Start, X or A. A press
                 // before TitleCount reaches 500 only skips ahead to 500 and sets a 24-frame
                 // lockout, so one press cannot also start the game. A later press makes that pad
                 // the controlling player and starts the opening (Opening = 0).
-                for (PlayerIndex playerIndex = (PlayerIndex)0; playerIndex <= PlayerIndex.Three; playerIndex++)
+                for (PlayerIndex playerIndex = PlayerIndex.One; playerIndex <= PlayerIndex.Three; playerIndex++)
                 {
                     if (GamePad.GetState(playerIndex).Buttons.Start == ButtonState.Pressed
                      || GamePad.GetState(playerIndex).Buttons.X == ButtonState.Pressed
@@ -3022,61 +3022,61 @@ namespace NinjaChop
                             // Icons start above the screen (negative y), staggered by 80 units
                             // along x and 16 upward per slot. Each has alpha 0, presumably so they
                             // can slide and fade in.
-                            IconPos_neck[i] = new Vector2(screenW - 540 + (float)80 * i, -64 - (float)16 * i);
+                            IconPos_neck[i] = new Vector2(screenW - 540 + 80 * i, -64 - 16 * i);
                             IconScl_neck[i] = 1;
                             IconAlpha_neck[i] = 0;
                         }
                         for (int i = 0; i < 6; i++)
                         {
-                            IconPos_body[i] = new Vector2(screenW - 540 + (float)80 * i, -64 - (float)16 * i);
+                            IconPos_body[i] = new Vector2(screenW - 540 + 80 * i, -64 - 16 * i);
                             IconScl_body[i] = 1;
                             IconAlpha_body[i] = 0;
                         }
                         for (int i = 0; i < 3; i++)
                         {
-                            IconPos_hand[i] = new Vector2(screenW - 540 + (float)80 * i, -64 - (float)16 * i);
+                            IconPos_hand[i] = new Vector2(screenW - 540 + 80 * i, -64 - 16 * i);
                             IconScl_hand[i] = 1;
                             IconAlpha_hand[i] = 0;
                         }
                         for (int i = 0; i < 6; i++)
                         {
-                            IconPos_skirt[i] = new Vector2(screenW - 540 + (float)80 * i, -64 - (float)16 * i);
+                            IconPos_skirt[i] = new Vector2(screenW - 540 + 80 * i, -64 - 16 * i);
                             IconScl_skirt[i] = 1;
                             IconAlpha_skirt[i] = 0;
                         }
                         for (int i = 0; i < 6; i++)
                         {
-                            IconPos_sox[i] = new Vector2(screenW - 540 + (float)80 * i, -64 - (float)16 * i);
+                            IconPos_sox[i] = new Vector2(screenW - 540 + 80 * i, -64 - 16 * i);
                             IconScl_sox[i] = 1;
                             IconAlpha_sox[i] = 0;
                         }
                         for (int i = 0; i < 6; i++)
                         {
-                            IconPos_boots[i] = new Vector2(screenW - 540 + (float)80 * i, -64 - (float)16 * i);
+                            IconPos_boots[i] = new Vector2(screenW - 540 + 80 * i, -64 - 16 * i);
                             IconScl_boots[i] = 1;
                             IconAlpha_boots[i] = 0;
                         }
                         for (int i = 0; i < 2; i++)
                         {
-                            IconPos_mode[i] = new Vector2(screenW / 2 - 180 + (float)80 * -i, -64 - (float)16 * i);
+                            IconPos_mode[i] = new Vector2(screenW / 2 - 180 + 80 * -i, -64 - 16 * i);
                             IconScl_mode[i] = 1;
                             IconAlpha_mode[i] = 0;
                         }
                         for (int i = 0; i < 2; i++)
                         {
-                            IconPos_milk[i] = new Vector2(screenW / 2 - 180 + (float)80 * -i, -64 - (float)16 * i);
+                            IconPos_milk[i] = new Vector2(screenW / 2 - 180 + 80 * -i, -64 - 16 * i);
                             IconScl_milk[i] = 1;
                             IconAlpha_milk[i] = 0;
                         }
                         for (int i = 0; i < 5; i++)
                         {
-                            IconPos_camera[i] = new Vector2(screenW / 2 - 180 + (float)80 * -i, -64 - (float)16 * i);
+                            IconPos_camera[i] = new Vector2(screenW / 2 - 180 + 80 * -i, -64 - 16 * i);
                             IconScl_camera[i] = 1;
                             IconAlpha_camera[i] = 0;
                         }
                         for (int i = 0; i < 5; i++)
                         {
-                            IconPos_sp[i] = new Vector2(screenW / 2 - 180 + (float)80 * -i, -64 - (float)16 * i);
+                            IconPos_sp[i] = new Vector2(screenW / 2 - 180 + 80 * -i, -64 - 16 * i);
                             IconScl_sp[i] = 1;
                             IconAlpha_sp[i] = 0;
                         }
@@ -3186,15 +3186,15 @@ namespace NinjaChop
                                     }
                                     for (int i = 5; i < 9; i++)
                                     {
-                                        SP5pos[i].Y = (10.9f);
+                                        SP5pos[i].Y = 10.9f;
                                     }
                                     for (int i = 9; i < 12; i++)
                                     {
-                                        SP5pos[i].Y = (14.8f);
+                                        SP5pos[i].Y = 14.8f;
                                     }
                                     for (int i = 12; i < 14; i++)
                                     {
-                                        SP5pos[i].Y = (18.7f);
+                                        SP5pos[i].Y = 18.7f;
                                     }
                                     SP5pos[14].Y = 22.6f;
                                 }
@@ -3211,15 +3211,15 @@ namespace NinjaChop
                                     }
                                     for (int i = 5; i < 9; i++)
                                     {
-                                        SP5pos[i].Y = (9.5f);
+                                        SP5pos[i].Y = 9.5f;
                                     }
                                     for (int i = 9; i < 12; i++)
                                     {
-                                        SP5pos[i].Y = (12f);
+                                        SP5pos[i].Y = 12f;
                                     }
                                     for (int i = 12; i < 14; i++)
                                     {
-                                        SP5pos[i].Y = (14.5f);
+                                        SP5pos[i].Y = 14.5f;
                                     }
                                     SP5pos[14].Y = 17f;
                                 }
@@ -3416,7 +3416,7 @@ namespace NinjaChop
 
 
 
-            if (Microsoft.Xna.Framework.Input.GamePad.GetState(controllingPlayer).Buttons.RightShoulder == Microsoft.Xna.Framework.Input.ButtonState.Pressed)
+            if (GamePad.GetState(controllingPlayer).Buttons.RightShoulder == ButtonState.Pressed)
             {
                 if (buttonRight == false)
                 {
@@ -3440,7 +3440,7 @@ namespace NinjaChop
             {
                 buttonRight = false;
             }
-            if (Microsoft.Xna.Framework.Input.GamePad.GetState(controllingPlayer).Buttons.LeftShoulder == Microsoft.Xna.Framework.Input.ButtonState.Pressed)
+            if (GamePad.GetState(controllingPlayer).Buttons.LeftShoulder == ButtonState.Pressed)
             {
                 if (buttonLeft == false)
                 {
