@@ -18,7 +18,7 @@ namespace NinjaChop
 
             // The particle systems are components: base.Draw draws them over the scene, under
             // the 2D screen, with the scene's camera.
-            waterParticles.SetCamera(View, Projection);
+            bloodParticles.SetCamera(View, Projection);
             milkParticles.SetCamera(View, Projection);
             milkParticles2.SetCamera(View, Projection);
             milkParticles3.SetCamera(View, Projection);

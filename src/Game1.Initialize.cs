@@ -353,7 +353,7 @@ namespace NinjaChop
 
             // Each particle system is added to Components so the game calls its Update and Draw;
             // removing the Add leaves the system constructed but never updated or drawn.
-            waterParticles   = new BloodParticleSystem(this, Content);       Components.Add(waterParticles);
+            bloodParticles   = new BloodParticleSystem(this, Content);       Components.Add(bloodParticles);
             milkParticles    = new MilkParticleSystem(this, Content);        Components.Add(milkParticles);
             milkParticles2   = new MilkParticleSystem2(this, Content);       Components.Add(milkParticles2);
             milkParticles3   = new MilkParticleSystem3(this, Content);       Components.Add(milkParticles3);

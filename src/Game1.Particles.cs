@@ -6,7 +6,7 @@ namespace NinjaChop
     {
         // Milk sprays from object i each frame while MilkEffectDraw: the special stages have their
         // own system, normal play the one of the overlay level (0 and 1 share the first). Mode Z
-        // sprays blood instead (UpdateWaterEffect).
+        // sprays blood instead (UpdateBloodEffect).
         void UpdateMilkEffect(int i)
         {
             if (ModeZ == true)
@@ -31,7 +31,7 @@ namespace NinjaChop
         }
 
         // In mode Z the cut objects spray blood, from the same objects the milk would come from.
-        void UpdateWaterEffect()
+        void UpdateBloodEffect()
         {
             if (ModeZ == false || MilkEffectDraw == false)
             {
@@ -41,8 +41,8 @@ namespace NinjaChop
             {
                 if (SPmode != 0 || (MilkPut[i] == true && MilkBreak[i] == false))
                 {
-                    waterParticles.AddParticle(MilkPos[i], Vector3.Zero, FadeCount);
-                    waterParticles.AddParticle(MilkPos[i], Vector3.Zero, FadeCount);
+                    bloodParticles.AddParticle(MilkPos[i], Vector3.Zero, FadeCount);
+                    bloodParticles.AddParticle(MilkPos[i], Vector3.Zero, FadeCount);
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace NinjaChop
             }
             else
             {
-                strp = false;
+                storageSelectorShown = false;
             }
         }
 

@@ -14,15 +14,16 @@ namespace NinjaChop
     {
         protected override void Update(GameTime gameTime)
         {
-            // The storage selector is opened at most once per run of strp: strp stays true after
-            // the request. It is opened only in the full game, while the Guide is closed, and when
-            // no connected device is held. The result arrives in GetStorageDevice.
-            if (Guide.IsTrialMode == false && strp == false && Guide.IsVisible == false)
+            // The storage selector is opened once: storageSelectorShown stays true after the
+            // request, until StorageDeviceCheck finds no device. It is opened only in the full
+            // game, while the Guide is closed, and when no connected device is held. The result
+            // arrives in GetStorageDevice.
+            if (Guide.IsTrialMode == false && storageSelectorShown == false && Guide.IsVisible == false)
             {
                 if (storageDevice1 == null || storageDevice1.IsConnected == false)
                 {
                     StorageDevice.BeginShowSelector(GetStorageDevice, null);
-                    strp = true;
+                    storageSelectorShown = true;
                 }
             }
 
@@ -2582,7 +2583,7 @@ namespace NinjaChop
 
 
 
-            UpdateWaterEffect();
+            UpdateBloodEffect();
             UpdateSmokePlume();
             UpdateComicSmoke();
 
@@ -2623,15 +2624,15 @@ namespace NinjaChop
 
             if (ChangeMode == true)
             {
-                // Each menu direction works on press, not hold: the LeftStick* flag blocks repeats
+                // Each menu direction works on press, not hold: the DPad* flag blocks repeats
                 // until the D-pad is released. Rows 0 to 5 are outfit parts; rows 6 to 9 are
                 // extras whose icons are laid out right to left. That is why the X direction is
                 // reversed for rows above 5.
                 if (GamePad.GetState(controllingPlayer).DPad.Right == ButtonState.Pressed)
                 {
-                    if (LeftStickR == false)
+                    if (DPadR == false)
                     {
-                        LeftStickR = true;
+                        DPadR = true;
                         if (ChangeModeCursor.Y <= 5)
                         {
                             ChangeModeCursor.X++;
@@ -2717,7 +2718,7 @@ namespace NinjaChop
                 }
                 else
                 {
-                    LeftStickR = false;
+                    DPadR = false;
                 }
 
 
@@ -2729,9 +2730,9 @@ namespace NinjaChop
 
                 if (GamePad.GetState(controllingPlayer).DPad.Left == ButtonState.Pressed)
                 {
-                    if (LeftStickL == false)
+                    if (DPadL == false)
                     {
-                        LeftStickL = true;
+                        DPadL = true;
                         if (ChangeModeCursor.Y <= 5)
                         {
                             ChangeModeCursor.X--;
@@ -2825,13 +2826,13 @@ namespace NinjaChop
                 }
                 else
                 {
-                    LeftStickL = false;
+                    DPadL = false;
                 }
                 if (GamePad.GetState(controllingPlayer).DPad.Up == ButtonState.Pressed)
                 {
-                    if (LeftStickU == false)
+                    if (DPadU == false)
                     {
-                        LeftStickU = true;
+                        DPadU = true;
                         ChangeModeCursor.Y--;
 
                         // Moving up skips extras rows that have nothing unlocked. Moving above row
@@ -2885,13 +2886,13 @@ namespace NinjaChop
                 }
                 else
                 {
-                    LeftStickU = false;
+                    DPadU = false;
                 }
                 if (GamePad.GetState(controllingPlayer).DPad.Down == ButtonState.Pressed)
                 {
-                    if (LeftStickD == false)
+                    if (DPadD == false)
                     {
-                        LeftStickD = true;
+                        DPadD = true;
                         // Moving down from row 5 wraps to row 0. In the extras rows, locked rows
                         // are skipped in a fixed order.
                         ChangeModeCursor.Y++;
@@ -2945,7 +2946,7 @@ namespace NinjaChop
                 }
                 else
                 {
-                    LeftStickD = false;
+                    DPadD = false;
                 }
             }
 

@@ -32,7 +32,7 @@ namespace NinjaChop
         /// Like the other flags here, this starts false. The flags are plain fields, so they keep
         /// their values for the lifetime of the Game1 instance.
         /// </summary>
-        bool strp = false;
+        bool storageSelectorShown = false;
         bool storagecheck;
         bool SaveText;
 
@@ -274,7 +274,7 @@ namespace NinjaChop
         float FontAngle=0;
         float FontAlpha=0;
 
-        ParticleSystem waterParticles;
+        ParticleSystem bloodParticles;
         ParticleSystem milkParticles;
         ParticleSystem milkParticles2;
         ParticleSystem milkParticles3;
@@ -600,10 +600,10 @@ namespace NinjaChop
         //バトン
         bool buttonXA = false;
         bool buttonYB = false;
-        bool LeftStickR = false;
-        bool LeftStickL = false;
-        bool LeftStickU = false;
-        bool LeftStickD = false;
+        bool DPadR = false;
+        bool DPadL = false;
+        bool DPadU = false;
+        bool DPadD = false;
         bool buttonLeft = false;
         bool buttonRight = false;
         bool buttonStart = false;

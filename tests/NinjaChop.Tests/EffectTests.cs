@@ -39,17 +39,17 @@ namespace NinjaChop.Tests
             Assert.InRange(run.Get<int>("cutnumber"), 1, 4);
             foreach (object o in run.Until(() => run.Get<bool>("MilkEffectDraw"), 300, "cut effect")) yield return o;
             foreach (object o in run.Until(() => Live(run, Milk) > 0, 10, "milk spray")) yield return o;
-            Assert.Equal(0, Live(run, "waterParticles"));
+            Assert.Equal(0, Live(run, "bloodParticles"));
 
             // The next round in mode Z: the cut sprays blood, and no milk.
             foreach (object o in run.Until(() => run.Get<int>("GameMode") == 3, 2000, "next round")) yield return o;
             run.Set("ModeZ", true);
             foreach (object o in run.Cut(run.OffCentre())) yield return o;
             foreach (object o in run.Until(() => run.Get<bool>("MilkEffectDraw"), 300, "cut effect")) yield return o;
-            foreach (object o in run.Until(() => Live(run, "waterParticles") > 0, 10, "blood spray")) yield return o;
+            foreach (object o in run.Until(() => Live(run, "bloodParticles") > 0, 10, "blood spray")) yield return o;
             Assert.Equal(0, Live(run, Milk));
             foreach (object o in run.Until(() => !run.Get<bool>("MilkEffectDraw"), 600, "cut over")) yield return o;
-            foreach (object o in run.Until(() => Live(run, "waterParticles") == 0, 300, "blood died out")) yield return o;
+            foreach (object o in run.Until(() => Live(run, "bloodParticles") == 0, 300, "blood died out")) yield return o;
         }
 
         [Fact]
