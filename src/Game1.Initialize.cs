@@ -19,9 +19,6 @@ namespace NinjaChop
         int screenH = 720;
         bool AutoSave = true;       //  オートセーブフラグ
 
-        /// <summary>
-        /// There is one entry per possible XNA controller index, PlayerIndex.One through Four.
-        /// </summary>
         bool[] activeControllers = new bool[4];
 
         // モード
@@ -118,17 +115,14 @@ namespace NinjaChop
         float PartsFadeOut = 0.05f;
 
         /// <summary>
-        /// The GetXxxParts values are unlock counts; they must stay below the icon and alpha array
-        /// lengths (6) that they index.
+        /// The GetXxxParts values are unlock counts, no more than the length (6) of the icon and
+        /// alpha arrays that they count into.
         /// </summary>
         int GetNeckParts = 2;       // 7
         int GetBodyParts = 2;       // 7
         int GetHandParts = 2;       // 7
         
         int GetSkirtParts = 2;      // 0
-        /// <summary>
-        /// Socks start at 1, one less than the other parts.
-        /// </summary>
         int GetSoxParts =  1;        // 7
         int GetBootsParts = 2;      // 7
 
@@ -156,10 +150,6 @@ namespace NinjaChop
         int PartsSelectSkirt = 1;
         int PartsSelectBoots = 1;
 
-        /// <summary>
-        /// Index 5 is a spare slot, so the usable range is 0 to 4, and loops may read one past the
-        /// last real part without overflowing.
-        /// </summary>
         float[] PartsNeckAlpha = new float[6];       // 実質５ですが、ダミーの保険で６にしてます。
         float[] PartsBodyAlpha = new float[6];       // 実質５ですが、ダミーの保険で６にしてます。
         float[] PartsHandAlpha = new float[6];       // 実質５ですが、ダミーの保険で６にしてます。

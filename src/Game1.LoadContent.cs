@@ -386,7 +386,7 @@ namespace NinjaChop {
             iconTex_body[4] = Content.Load<Texture2D>( "sprite/ico_body_04" );
             iconTex_body[5] = Content.Load<Texture2D>( "sprite/ico_body_05" );
 
-            // iconTex_hand has only three slots, 0 to 2. Slot 2 is file 05, matching Md_Hand[2].
+            // Only hand icons 0 to 2 are loaded. Slot 2 is file 05, matching Md_Hand[2].
             iconTex_hand[0] = Content.Load<Texture2D>( "sprite/ico_hand_00" );
             iconTex_hand[1] = Content.Load<Texture2D>( "sprite/ico_hand_01" );
             iconTex_hand[2] = Content.Load<Texture2D>( "sprite/ico_hand_05" );

@@ -194,8 +194,8 @@ namespace NinjaChop
                         cameraArc = Lerp1(cameraArc, -5, Opp);
                     }
                     // Opp starts at 160 and drops by one per frame to a minimum of 1. This makes
-                    // cameraArc ease in slowly at first and then faster, on the assumption that
-                    // the third argument of Lerp1 is the easing divisor.
+                    // cameraArc ease in slowly at first and then faster: the third argument of
+                    // Lerp1 is the easing divisor.
                     Opp--;
                     if (Opp < 1)
                     {
@@ -1992,8 +1992,8 @@ namespace NinjaChop
                     }
                     SuccessCount = 156;
                 }
-                // This waits for MilkPointGet to return to 0, which is cleared outside this
-                // method, before starting the experience effect.
+                // This waits for MilkPointGet to return to 0, which MilkPointStep does once the
+                // points have shown, before starting the experience effect.
                 if (SuccessCount == 156 && MilkPointGet == 0)
                 {
                     if (SPextra == true)
@@ -2045,9 +2045,8 @@ namespace NinjaChop
                     ExpFontAngle = 0;
 
                     ItemCheck = 0;
-                    // The next step (160) only starts once no entry in ItemGet is set. Item
-                    // pickups are presumably processed elsewhere and must clear these flags for
-                    // play to continue.
+                    // The next step (160) only starts once no entry in ItemGet is set. ItemGetStep
+                    // clears these flags once the item notice has shown.
                     for (int i = 0; i < ItemGet.Length; i++)
                     {
                         if (ItemGet[i] == true)
@@ -2125,8 +2124,8 @@ namespace NinjaChop
                         }
                     }
                     // Between frames 260 and 300 the save message shows and the storage device is
-                    // checked. At frame 300 the full game saves. AutoSave makes this happen at
-                    // most once until it is cleared elsewhere.
+                    // checked. At frame 300 the full game saves, once: StorageDeviceCheck clears
+                    // AutoSave while the device is there, and the save sets it again.
                     if (SuccessCount > 260 && SuccessCount < 300)
                     {
                         SaveText = true;
@@ -3021,8 +3020,8 @@ namespace NinjaChop
                         for (int i = 0; i < 6; i++)
                         {
                             // Icons start above the screen (negative y), staggered by 80 units
-                            // along x and 16 upward per slot. Each has alpha 0, presumably so they
-                            // can slide and fade in.
+                            // along x and 16 upward per slot. Each has alpha 0: DrawMenu slides
+                            // them down and fades them in.
                             IconPos_neck[i] = new Vector2(screenW - 540 + 80 * i, -64 - 16 * i);
                             IconScl_neck[i] = 1;
                             IconAlpha_neck[i] = 0;

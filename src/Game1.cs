@@ -17,10 +17,6 @@ namespace NinjaChop
     /// </summary>
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
-        /// <summary>
-        /// This part of the partial class declares only state. Fields without initializers start at
-        /// the C# defaults (null, 0, false) until other parts of Game1 assign them.
-        /// </summary>
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
         StorageDevice storageDevice1;
@@ -28,19 +24,11 @@ namespace NinjaChop
         AudioEngine audioEngine;
         WaveBank waveBank;
         SoundBank soundBank;
-        /// <summary>
-        /// Like the other flags here, this starts false. The flags are plain fields, so they keep
-        /// their values for the lifetime of the Game1 instance.
-        /// </summary>
         bool storageSelectorShown = false;
         bool storagecheck;
         bool SaveText;
 
         PlayerIndex controllingPlayer;
-        /// <summary>
-        /// A new game object always begins in GameState.MainState. The field initializer runs
-        /// before the constructor body.
-        /// </summary>
         GameState gameState = GameState.MainState;
         bool disconnectDetected = false;
 
@@ -74,10 +62,6 @@ namespace NinjaChop
         bool VC_cut = false;
         bool VC_cut2 = false;
         bool VC_cutZ = false;
-        /// <summary>
-        /// SE_milk and SE_exp are ints, not bools like the neighbouring sound flags, so they can
-        /// hold more than two states.
-        /// </summary>
         int SE_milk = 0;
         int SE_exp = 0;
         bool SE_sisi = false;
@@ -88,10 +72,6 @@ namespace NinjaChop
         bool SE_sp2_3 = false;
         bool SE_sp2_4 = false;
         bool SE_sp2_5 = false;
-        /// <summary>
-        /// The special-mode sound fields SE_spop2, SE_spop3 and SE_spop5 are ints as well and all
-        /// start at 0.
-        /// </summary>
         int SE_spop2 = 0;
         int SE_spop3 = 0;
         int SE_spop5 = 0;
@@ -103,9 +83,6 @@ namespace NinjaChop
         float cameraArc = 0;
         float cameraRotation = 0;
         bool cameraReset=false;
-        /// <summary>
-        /// camXZ starts at 40, while cameraArc and cameraRotation start at 0.
-        /// </summary>
         float camXZ = 40;
 
         int RST= 0;
@@ -313,15 +290,8 @@ namespace NinjaChop
 
         Texture2D SPmode1;
         Texture2D SPmode2;
-        /// <summary>
-        /// The two banner positions start at equal distances on opposite sides of zero: -750 and
-        /// 750.
-        /// </summary>
         int SPmodeX1 = -750;
         int SPmodeX2 = 750;
-        /// <summary>
-        /// SPmodePow starts at 15 as a whole number, so any step taken from it stays integral.
-        /// </summary>
         int SPmodePow = 15;
         int SPflag = 0;
         int SPstage = 0;
@@ -347,9 +317,6 @@ namespace NinjaChop
         float TitlePow;
 
         int TitleCount = 0;
-        /// <summary>
-        /// TitleButtonWait starts at 60 while TitleCount starts at 0.
-        /// </summary>
         int TitleButtonWait = 60;
 
         //ゲームのモード切替え
@@ -368,9 +335,6 @@ namespace NinjaChop
         bool StartPause = false;
 
         bool TrialOnlyMode = false;
-        /// <summary>
-        /// TrialCount starts at 480 and TrialAlpha starts at 0.
-        /// </summary>
         int TrialCount = 480;
         float TrialAlpha = 0;
 
@@ -395,9 +359,6 @@ namespace NinjaChop
         //グラビアモード
         bool gravure = false;
         bool GVmode = false;
-        /// <summary>
-        /// GVcount starts at 60, the same starting value as GameTimeCount.
-        /// </summary>
         int GVcount = 60;
         bool icondel = false;
 
@@ -417,18 +378,12 @@ namespace NinjaChop
         Texture2D Bt_back;
         Texture2D Bt_back2;
 
-        /// <summary>
-        /// IconCount is a float starting at 100, not an int like the other counters nearby.
-        /// </summary>
         float IconCount = 100;
         bool rev = false;
         int GetMilk = 0;
         int GetCamera = 0;
         int GetSP = 0;
-        /// <summary>
-        /// PartsSelectSox starts at -1, outside the non-negative range of an index. A check against
-        /// 0 therefore does not match before a value is assigned.
-        /// </summary>
+        // -1 while no socks are worn.
         int PartsSelectSox = -1;
 
         bool FadeOn = false;
@@ -448,15 +403,7 @@ namespace NinjaChop
         Texture2D CircleGaugeBSP;
         Texture2D CircleGaugeB2SP;
 
-        /// <summary>
-        /// GameTimeCount starts at 60.
-        /// </summary>
         int GameTimeCount = 60;
-        /// <summary>
-        /// GaugeStart/GaugeEnd and GaugeST/GaugeED start with the same pair of values, 0 and 480.
-        /// Changing one starting value without the other makes the pairs differ from the first
-        /// frame.
-        /// </summary>
         int GaugeStart = 0;
         int GaugeEnd = 480;
         int GaugeST = 0;
@@ -470,10 +417,6 @@ namespace NinjaChop
         Texture2D Bt_LB2;
 
 
-        /// <summary>
-        /// GSP starts at 0, and GaugeEffectCount starts at 1 while the other gauge floats start at
-        /// 0.
-        /// </summary>
         int GSP = 0;
         float GaugeCount = 0f;
         float GaugeAlpha = 0;
@@ -493,28 +436,15 @@ namespace NinjaChop
         float ExpFontAlpha = 0;
         //レベルアップ
         bool LevelUPflag = false;
-        /// <summary>
-        /// Level starts at 1 while LevelBF starts at 0, so the two differ from the start.
-        /// </summary>
         int Level = 1; //レベル数
         int LevelBF = 0;
         int LevelUPcount = 0;
         float LevelUPalpha = 0;
         float LevelScale = 0; //レベル数の大きさ
-        /// <summary>
-        /// LevelUPposition starts at (180, 80).
-        /// </summary>
         Vector2 LevelUPposition = new Vector2(180f, 80f);//位置
-        /// <summary>
-        /// The X scale starts at 0 and the Y scale at 1. Drawn with this scale, the image has zero
-        /// width and full height.
-        /// </summary>
         Vector2 LevelUPscale = new Vector2(0f, 1f); //縦横の大きさ
         //獲得アイテム
         int ItemCount = 0;
-        /// <summary>
-        /// ItemCheck starts at -1, below any non-negative index.
-        /// </summary>
         int ItemCheck = -1;//何のアイテムか判定
         float GetAlpha = 0;
         float GetPosY = 0;
@@ -524,9 +454,6 @@ namespace NinjaChop
         float mpAlpha = 0;
         float mpAngle = 0;
         float mpVec;
-        /// <summary>
-        /// mpVecPow starts at 0.04, while mpVec has no initializer and starts at 0.
-        /// </summary>
         float mpVecPow = 0.04f;
         bool Box = false;
         float BoxCount = 0;
@@ -538,9 +465,6 @@ namespace NinjaChop
         bool FailVoice = false;
         //たらい落とし
         bool TaraiHit = false;
-        /// <summary>
-        /// The tub starts at (0, 90, 140), with TaraiAng and TaraiPow at 0.
-        /// </summary>
         Vector3 TaraiPos = new Vector3(0f, 90f, 140f);//たらいの位置
         float TaraiAng = 0;//たらいのX軸
         float TaraiPow = 0;
@@ -574,10 +498,6 @@ namespace NinjaChop
         //ミルク着色用
         bool MilkAnimation = false;
         int MilkAnimePutNum = 0;
-        /// <summary>
-        /// Of the three milk animation alphas, only the first starts at 1. The second and third
-        /// start at 0.
-        /// </summary>
         float maAlpha1 = 1;
         float maAlpha2 = 0;
         float maAlpha3 = 0;
@@ -590,9 +510,6 @@ namespace NinjaChop
         Texture LiquidTex_p1;
         Texture LiquidTex_p2;
         Texture LiquidTex_p3;
-        /// <summary>
-        /// The liquid alphas start at 0.99, just below 1, instead of at 1.
-        /// </summary>
         float LiqAlphaBody = 0.99f;
         float LiqAlphaFace = 0.99f;
         //取得数
